@@ -218,6 +218,9 @@ public class GarageController : MonoBehaviour {
 	
 	private void SetCarColor()
 	{
+		foreach(GameObject body in GameObject.FindGameObjectsWithTag("CarBody")){
+			body.GetComponent<Renderer>().material.color = colors[currentColor].color;
+		}
 	}
 	
 	/// <summary>
