@@ -169,7 +169,7 @@ namespace UnityEngine {
 	/// </summary>
 	public class GameObject : Object {
 
-		public string tag = "Untagged";
+		public string tag;
 		public Transform transform;
 
 		internal List<Component> components = new List<Component> ();
@@ -234,7 +234,6 @@ namespace UnityEngine {
 		/// </summary>
 		internal GameObject Copy () {
 			var copy = new GameObject (name) { tag = tag, active = active };
-			copy.transform.localScale = transform.localScale;
 			foreach (var component in components.Skip (1)) {
 				var clone = component.Clone ();
 				clone.gameObject = copy;
