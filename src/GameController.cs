@@ -313,8 +313,8 @@ public class GameController : MonoBehaviour {
         CarControls.SetActive(false);
         GameState = "GameOver";
         // Random.Range with int bounds excludes the upper bound, so this draws 0 or 1 and an ad
-        // follows about half of all game overs.
-        if (Random.Range(0, 2) == 0) 
+        // follows about half of the free version's game overs.
+        if (!PaidVersion && Random.Range(0, 2) == 0) 
         {
            AdsControl.Instance.showAds();
             

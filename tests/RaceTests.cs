@@ -103,6 +103,18 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void APaidGameOverShowsNoAdAndReportsToThePaidBoard () {
+		Run ("StartRace 1");
+		Game.PaidVersion = true;
+		for (int i = 0; i < 30; i++) {
+			Game.GameState = "Play";
+			Game.Timeover ();
+		}
+		Assert.DoesNotContain ("ad shown", Engine.Log);
+		Assert.Contains (Engine.Log, line => line.EndsWith ("Paid.highscore: 0"));
+	}
+
+	[Fact]
 	public void HomeGoesBackToTheGarageWithoutTheRaceCar () {
 		Run ("StartRace 1");
 		var raceCar = Car;
