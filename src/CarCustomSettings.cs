@@ -15,9 +15,6 @@ public class CarCustomSettings : MonoBehaviour {
 
 	private Dictionary<string, int> _dictionary;
 
-	public CarCustomSettings () {
-	}
-
 	void Awake () {
 	}
 	

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class ColorController : MonoBehaviour {
 
-	public ColorController () {
-	}
-
 	// Use this for initialization
 	void Start () {
 	

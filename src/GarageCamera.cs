@@ -4,9 +4,6 @@ public class GarageCamera : MonoBehaviour {
 
 	public Transform target;
 
-	public GarageCamera () {
-	}
-
 	// Use this for initialization
 	void Start () {
 	

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class PaintColor : MonoBehaviour {
 
-	public PaintColor () {
-	}
-
 	public Color color;
 	public int cost;
 

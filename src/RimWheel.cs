@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class RimWheel : MonoBehaviour {
 
-	public RimWheel () {
-	}
-
 	public int cost;
 
 	// Use this for initialization
