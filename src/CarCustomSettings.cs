@@ -65,8 +65,7 @@ public class CarCustomSettings : MonoBehaviour {
 	/// </summary>
 	private Dictionary<string, int> GetDict (string input) {
 		var result = new Dictionary<string, int>();
-		var line = input;
-		var values = line.Split(new[] { ':', ','}, System.StringSplitOptions.RemoveEmptyEntries);
+		var values = input.Split(new[] { ':', ','}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < values.Length; i += 2) {
 			var key = values[i];
 			var value = values[i+1];
