@@ -146,8 +146,8 @@ public class GarageController : MonoBehaviour {
 		// colours.
 		foreach (PaintColor col in colors)
 		{
-			GameObject clbx =ColorSelect.transform.FindChild("ColorBar/Sliding Area").GetChild(color).gameObject;
-			clbx.GetComponent<Image>().color= col.color;
+			GameObject swatch =ColorSelect.transform.FindChild("ColorBar/Sliding Area").GetChild(color).gameObject;
+			swatch.GetComponent<Image>().color= col.color;
 			color++;
 		}
 		AudioSource.PlayClipAtPoint(clickSound,Camera.main.transform.position);
